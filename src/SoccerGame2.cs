@@ -292,7 +292,7 @@ public class SoccerGame2 : MonoBehaviour
 	            }
 	            if (GUI.Button(new Rect(ScreenWidth * 0.2f, ScreenHeight * 0.7f, ScreenWidth * 0.6f, ScreenWidth * 0.08f), "Share on facebook")) PlayerPrefs.SetInt("fb", UnityScript.Lang.UnityBuiltins.parseInt(Score));
 	            if (GUI.Button(new Rect(ScreenWidth * 0.2f, ScreenHeight * 0.8f, ScreenWidth * 0.6f, ScreenWidth * 0.08f), "Share on twitter")) if (Application.platform == RuntimePlatform.IPhonePlayer) PlayerPrefs.SetInt("tw", UnityScript.Lang.UnityBuiltins.parseInt(Score));
-	                else Application.OpenURL(RuntimeServices.op_Addition(RuntimeServices.op_Addition("https://mobile.twitter.com/compose/tweet?status=I scored ", PlayerPrefs.GetInt("sco")), "pts in SmartPhone game Tiny Soccer 3D.Try it -> http://game-site.example/sc.php"));
+	                else Application.OpenURL(RuntimeServices.op_Addition(RuntimeServices.op_Addition("https://mobile.twitter.com/compose/tweet?status=I scored ", this.Score), "pts in SmartPhone game Tiny Soccer 3D.Try it -> http://game-site.example/sc.php"));
 	            if (GUI.Button(new Rect(ScreenWidth * 0.2f, ScreenHeight * 0.9f, ScreenWidth * 0.6f, ScreenWidth * 0.08f), "TITLE"))
 	            {
 	                ResetRound();

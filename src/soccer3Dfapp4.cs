@@ -262,7 +262,7 @@ public class SoccerGame : MonoBehaviour
 		
 		
 			if(Application.platform==RuntimePlatform.IPhonePlayer) {
-				if(GUI.Button(new Rect(ScreenWidth*0.3f,ScreenHeight*0.7f,ScreenWidth*0.4f,ScreenHeight*0.08f),"Game Center")){
+				if(GUI.Button(new Rect(ScreenWidth*0.3f,ScreenHeight*0.8f,ScreenWidth*0.4f,ScreenHeight*0.08f),"Game Center")){
 		        	Social.ShowLeaderboardUI();
        			}
             }
@@ -289,7 +289,7 @@ public class SoccerGame : MonoBehaviour
 				if(GUI.Button(new Rect(ScreenWidth*0.2f,ScreenHeight*0.8f,ScreenWidth*0.6f,ScreenHeight*0.08f),"Share on twitter")){
 							if(Application.platform==RuntimePlatform.IPhonePlayer) {
 							   PlayerPrefs.SetInt("tw",Score); 
-							}else{Application.OpenURL("https://mobile.twitter.com/compose/tweet?status=I scored "+PlayerPrefs.GetInt("sco")+"pts in SmartPhone game Tiny Soccer 3D.Try it -> http://tiny-soccer.example/sc.php"); }	}
+							}else{Application.OpenURL("https://mobile.twitter.com/compose/tweet?status=I scored "+Score+"pts in SmartPhone game Tiny Soccer 3D.Try it -> http://tiny-soccer.example/sc.php"); }	}
 				if(GUI.Button(new Rect(ScreenWidth*0.2f,ScreenHeight*0.9f,ScreenWidth*0.6f,ScreenHeight*0.08f),"TITLE")){	ResetGame();	chart();	GoalState=0;	GameMode=0;		}
 			}
 		

@@ -7,6 +7,22 @@ using Xunit;
 
 public static class Host
 {
+	// The example's scene with the game script, and a random generator that repeats.
+	public static T Start<T>(string platform = null) where T : MonoBehaviour
+	{
+		var game = (T)Program.Build(typeof(T).Name, platform);
+		UnityEngine.Random.generator = new System.Random(1);
+		return game;
+	}
+
+	// Runs frames until the condition holds, at most the limit, and gives back what they printed.
+	public static string Until(Func<bool> condition, int limit = 1000)
+	{
+		var output = "";
+		while (!condition() && limit-- > 0) output += Play("wait 1");
+		return output;
+	}
+
 	// Runs the example's commands and gives back what they printed.
 	public static string Play(params string[] commands)
 	{
@@ -22,7 +38,7 @@ public class StartTests
 	[Fact]
 	public void StartSetsOutTheDollsRollsTheBallAndShowsTheTitle()
 	{
-		Program.Build("SoccerGame", null);
+		Host.Start<SoccerGame>();
 		PlayerPrefs.SetInt("cb", 2);
 		var output = Host.Play("wait 5", "show");
 		Assert.Contains("ad banner: Bottom Center", output);

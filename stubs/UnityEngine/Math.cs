@@ -73,7 +73,7 @@ namespace UnityEngine
 
 	public static class Random
 	{
-		static readonly System.Random generator = new System.Random();
+		internal static System.Random generator = new System.Random();
 		public static float Range(float min, float max) => min + (max - min) * (float)generator.NextDouble();
 		// The upper bound is left out; bounds given the other way round are taken as they come.
 		public static int Range(int min, int max) => generator.Next(Math.Min(min, max), Math.Max(min, max));
