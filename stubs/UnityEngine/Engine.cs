@@ -24,8 +24,7 @@ namespace UnityEngine
 		// Start once, then FixedUpdate and a physics step unless paused, then Update, then OnGUI.
 		public static void Frame()
 		{
-			var behaviours = new List<MonoBehaviour>();
-			foreach (var gameObject in GameObject.all) foreach (var component in gameObject.components) if (component is MonoBehaviour b) behaviours.Add(b);
+			var behaviours = GameObject.Every<MonoBehaviour>();
 			foreach (var b in behaviours) if (!b.started) { b.started = true; Call(b, "Start", null); }
 			if (Time.timeScale > 0)
 			{
@@ -44,7 +43,7 @@ namespace UnityEngine
 		// A message goes to each script on the object that has a method of that name.
 		internal static void Send(GameObject gameObject, string message, object argument)
 		{
-			foreach (var component in gameObject.components.ToArray()) if (component is MonoBehaviour b) Call(b, message, argument);
+			foreach (var component in gameObject.components) if (component is MonoBehaviour b) Call(b, message, argument);
 		}
 
 		static void Call(MonoBehaviour behaviour, string message, object argument)

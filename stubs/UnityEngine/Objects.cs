@@ -31,6 +31,14 @@ namespace UnityEngine
 		public T GetComponent<T>() where T : Component => (T)components.Find(c => c is T);
 		public static GameObject Find(string name) => all.Find(g => g.name == name);
 		public static GameObject[] FindGameObjectsWithTag(string tag) => all.FindAll(g => g.tag == tag).ToArray();
+
+		// Every component of the type, in creation order.
+		internal static List<T> Every<T>() where T : Component
+		{
+			var found = new List<T>();
+			foreach (var gameObject in all) foreach (var component in gameObject.components) if (component is T t) found.Add(t);
+			return found;
+		}
 	}
 
 	public class Component

@@ -10,13 +10,6 @@ namespace UnityEngine
 		internal const float step = 0.02f;
 		static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
-		static List<T> All<T>() where T : Component
-		{
-			var found = new List<T>();
-			foreach (var gameObject in GameObject.all) foreach (var component in gameObject.components) if (component is T t) found.Add(t);
-			return found;
-		}
-
 		internal static void Reset() => touching.Clear();
 
 		public static bool Raycast(Ray ray, out RaycastHit hit, float distance) => Raycast(ray.origin, ray.direction, out hit, distance);
@@ -26,7 +19,7 @@ namespace UnityEngine
 		{
 			hit = default;
 			direction = direction.normalized;
-			foreach (var box in All<Collider>())
+			foreach (var box in GameObject.Every<Collider>())
 			{
 				float near = float.NegativeInfinity, far = float.PositiveInfinity;
 				for (int axis = 0; axis < 3; axis++)
@@ -52,9 +45,9 @@ namespace UnityEngine
 		// out along the shallowest axis, stopping its velocity on that axis.
 		internal static void Step()
 		{
-			var colliders = All<Collider>();
+			var colliders = GameObject.Every<Collider>();
 			var now = new HashSet<(Collider, Collider)>();
-			foreach (var body in All<Rigidbody>())
+			foreach (var body in GameObject.Every<Rigidbody>())
 			{
 				body.velocity.y -= 9.81f * step;
 				body.transform.position += body.velocity * step;
