@@ -7,10 +7,12 @@ public class SoccerGameTests
 	static Transform Keeper => GameObject.Find("Goalkeeper").transform;
 
 	// Penalty Kick on the title, a tap, and the ball on the spot.
+	static void PenaltyFromTitle() => Host.Play("down 320 270", "up 320 270", "down 320 300", "up 320 300", "wait 150");
+
 	static SoccerGame Penalty(string platform = null)
 	{
 		var game = Host.Start<SoccerGame>(platform);
-		Host.Play("down 320 270", "up 320 270", "down 320 300", "up 320 300", "wait 150");
+		PenaltyFromTitle();
 		return game;
 	}
 
@@ -154,7 +156,7 @@ public class SoccerGameTests
 		var output = Host.Play("down 320 160", "up 320 160", "wait 1", "show");
 		Assert.Contains("leaderboard", output);
 		Assert.Contains("Button Game Center (192, 768, 256, 76.8)", output);
-		Host.Play("down 320 270", "up 320 270", "down 320 300", "up 320 300", "wait 150");
+		PenaltyFromTitle();
 		Goal(game);
 		game.BallsLeft = 0;
 		Assert.Contains("report score 1 to socp", Miss(game));
