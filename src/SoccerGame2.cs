@@ -77,6 +77,7 @@ public class SoccerGame2 : MonoBehaviour
 	    KeeperMaxSpeed = 0.1f;
 	    TouchHeight = 2;
 	    BallsLeft = 3;
+	    ShotTimer = -1;
 	    GameMode = 3;
 	    GameObject[] dolls = GameObject.FindGameObjectsWithTag("doll");
 	    int dollIndex = 0;
@@ -138,7 +139,7 @@ public class SoccerGame2 : MonoBehaviour
 	        StateTimer--;
 	        if (StateTimer == 0) this.PlayNextSound();
 	    }
-	    ShotTimer--;
+	    if (ShotTimer > 0) ShotTimer--;
 	}
 
 	public virtual void ResetRound()
@@ -154,6 +155,9 @@ public class SoccerGame2 : MonoBehaviour
 	public virtual void PlayNextSound()
 	{
 	    NextSound.Play();
+	    GameState = 0;
+	    ball.position = new Vector3(0, 1, 0);
+	    ball.GetComponent<Rigidbody>().velocity = ball.GetComponent<Rigidbody>().angularVelocity = Vector3.zero;
 	}
 
 	public virtual void Kick()
@@ -227,7 +231,7 @@ public class SoccerGame2 : MonoBehaviour
 	                TouchWorldZ = hit.point.z;
 	            }
 	    }
-	    if (!(Mathf.Abs(ball.position.x) >= 5.2f)) if (ball.position.y != 0) if (!(ball.position.z < 50)) if (!(ball.position.z > 55.5f)) if (GameState == 0)
+	    if (!(Mathf.Abs(ball.position.x) >= 5.2f)) if (!(ball.position.y >= 4)) if (!(ball.position.z < 50)) if (!(ball.position.z > 55.5f)) if (GameState == 0)
 	    {
 	        GameState = 1;
 	        StateTimer = 100;
@@ -288,6 +292,7 @@ public class SoccerGame2 : MonoBehaviour
 	            {
 	                ShotTimer = -1;
 	                ResetRound();
+	                PlayNextSound();
 	                StateTimer = 150;
 	            }
 	            if (GUI.Button(new Rect(ScreenWidth * 0.2f, ScreenHeight * 0.7f, ScreenWidth * 0.6f, ScreenWidth * 0.08f), "Share on facebook")) PlayerPrefs.SetInt("fb", UnityScript.Lang.UnityBuiltins.parseInt(Score));

@@ -31,6 +31,7 @@ public class SoccerGame : MonoBehaviour
 		KeeperMaxSpeed=0.1f;
 		TouchY=2;
 		BallsLeft=3;
+		ShotTimer=-1;
 		GameObject[] dolls = GameObject.FindGameObjectsWithTag("doll");
 		for (int i=0;i<dolls.Length;i++){
 			this.i=(int)bmx[i];
@@ -75,7 +76,7 @@ public class SoccerGame : MonoBehaviour
 			if(Timer==0){
 				ResetBall();	}
 		}
-		ShotTimer--;
+		if(ShotTimer>0){ ShotTimer--;	}
 	}
 	
 	public void ResetGame() {
@@ -103,7 +104,7 @@ public class SoccerGame : MonoBehaviour
 			ball.transform.position = new Vector3(Random.Range(-5,5), 0.7f, 30-Score*2);
 			ball.rigidbody.velocity = Vector3.zero;
 			ball.rigidbody.angularVelocity = Vector3.zero;}
-		else if(GameMode==3){ ball.transform.position = new Vector3(0, 1, 0);}
+		else if(GameMode==3){ GoalState=0; ball.transform.position = new Vector3(0, 1, 0); ball.rigidbody.velocity = Vector3.zero;}
 	}
 	
 	public void OnKick() {
@@ -189,7 +190,7 @@ public class SoccerGame : MonoBehaviour
 		}
 
 		if(Mathf.Abs(ball.position.x)<5.2f){
-		if(ball.position.y!=0){
+		if(ball.position.y<4){
 		if(ball.position.z>=50){
 		if(ball.position.z<=55.5f){
 		if(GoalState==0)	{	
@@ -285,7 +286,7 @@ public class SoccerGame : MonoBehaviour
 				GUI.DrawTexture (new Rect (ScreenWidth*0.2f,ScreenHeight*(0.2f+t/10),ScreenWidth*0.6f,ScreenHeight*0.1f), over);
 				GUI.Box (new Rect (ScreenWidth*0.2f,ScreenHeight*0.4f,ScreenWidth*0.6f,ScreenHeight*0.1f),"Score "+Score+"     Best "+scoh);
 				
-				if(GUI.Button(new Rect(ScreenWidth*0.2f,ScreenHeight*0.6f,ScreenWidth*0.6f,ScreenHeight*0.08f),"Retry")){	Timer=-2;	ShotTimer=-1;	ResetGame();		ResetBall();}
+				if(GUI.Button(new Rect(ScreenWidth*0.2f,ScreenHeight*0.6f,ScreenWidth*0.6f,ScreenHeight*0.08f),"Retry")){	Timer=-2;	ResetGame();		ResetBall();	ShotTimer=-1;	ball.rigidbody.velocity = Vector3.zero;}
 				if(GUI.Button(new Rect(ScreenWidth*0.2f,ScreenHeight*0.8f,ScreenWidth*0.6f,ScreenHeight*0.08f),"Share on twitter")){
 							if(Application.platform==RuntimePlatform.IPhonePlayer) {
 							   PlayerPrefs.SetInt("tw",Score); 

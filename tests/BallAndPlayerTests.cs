@@ -30,8 +30,10 @@ public class BallAndPlayerTests
 		Assert.Equal(game.DollMoveMagnitude, PlayerPrefs.values["mag"]);
 		Assert.Equal(moved.x / moved.magnitude, doll.forward.x, 3);
 		Assert.Equal(moved.z / moved.magnitude, doll.forward.z, 3);
+		game.GoalState = 2;
 		game.ResetBall();
 		Assert.Equal(new Vector3(0, 1, 0), Ball.position);
+		Assert.Equal((0, Vector3.zero), (game.GoalState, Ball.rigidbody.velocity));
 	}
 
 	[Fact]

@@ -31,10 +31,14 @@ public class SoccerGame2Tests
 		Assert.Contains("sound MissSound", output);
 		Assert.Equal(2, game.BallsLeft);
 		Assert.Contains("sound NextSound", Host.Until(() => game.StateTimer == 0));
+		Assert.Equal((0, 0f), (game.GameState, Ball.position.z));
 
 		game = Host.Start<SoccerGame2>();
 		Host.Play("wait 100");
 		Assert.True(GameObject.Find("Goalkeeper").transform.position.x > 3);
+		Ball.position = new Vector3(0, 6, 52);
+		Host.Play("wait 1");
+		Assert.Equal(0, game.Score);
 		Ball.position = new Vector3(0, 0.7f, 52);
 		Assert.Contains("sound GoalSound", Host.Play("wait 1"));
 		Assert.Equal(1, game.Score);
@@ -55,7 +59,10 @@ public class SoccerGame2Tests
 		Host.Play("down 320 360", "up 320 360");
 		Assert.Equal(0, game.Score);
 		Assert.Equal(150, game.StateTimer);
+		Host.Play("wait 1");
+		Assert.Equal(3, game.BallsLeft);
 		game.BallsLeft = 0;
+		Ball.position = new Vector3(0, 0.7f, -5);
 		Host.Play("wait 1");
 		Assert.Equal(-1, game.GameState);
 		Assert.Equal(0, PlayerPrefs.GetInt("cb"));

@@ -58,6 +58,11 @@ public class SoccerGameTests
 		Assert.Contains("sound se2", output);
 		Assert.Contains("DrawTexture miss", output);
 		Assert.Equal(2, game.BallsLeft);
+		game.BallsLeft = 0;
+		Host.Until(() => game.GoalState == -1);
+		Host.Play("down 320 346", "up 320 346", "wait 300");
+		Assert.Equal(3, game.BallsLeft);
+		Assert.Contains("DrawTexture ck", Host.Play("show"));
 	}
 
 	[Fact]
@@ -69,12 +74,18 @@ public class SoccerGameTests
 		Assert.Equal(30, Ball.position.z);
 		Assert.InRange(Ball.position.x, -5, 4);
 		Assert.Equal(20, Camera.main.transform.position.z);
+		var spot = Ball.position;
+		Ball.position = new Vector3(0, 6, 52);
+		Host.Play("wait 1");
+		Assert.Equal(0, game.GoalState);
+		Ball.position = spot;
 		Assert.Contains("sound se1", Goal(game));
 		Host.Until(() => game.GoalState == 0);
 		Assert.Equal(28, Ball.position.z);
 		Assert.Equal(18, Camera.main.transform.position.z);
 		Host.Play("down 320 300", "move 320 301", "up 320 301", "wait 249");
 		Assert.Equal(0, game.GoalState);
+		game.FixedUpdate(); // two fixed steps in the next frame
 		Assert.Contains("sound se2", Host.Play("wait 1"));
 		Assert.Equal(2, game.BallsLeft);
 	}

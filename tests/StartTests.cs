@@ -42,6 +42,7 @@ public class StartTests
 		PlayerPrefs.SetInt("cb", 2);
 		var output = Host.Play("wait 5", "show");
 		Assert.Contains("ad banner: Bottom Center", output);
+		Assert.DoesNotContain("sound", output);
 		Assert.Contains("doll0 (-37.50, 0.00, 62.50)", output);
 		Assert.Contains("doll1 (0.00, 0.00, -43.75)", output);
 		Assert.Contains("ball2 (9.90, 0.70, 32.00)", output);
