@@ -11,18 +11,18 @@ public class SoccerGame : MonoBehaviour
 	public float MoveX,MoveZ;
 	public static float LastScreenX,LastScreenY,TouchX,TouchY,TouchZ;
 	public float GoalY,DollMoveMagnitude;
-	public int GoalState,ScreenWidth,ScreenHeight,IsDragging,BallsLeft,Score,scoh,scoc,scop,GameMode,Timer,ShotTimer,AdCounter,i,IsPaused,IsWindowsPhone;
+	public int GoalState,ScreenWidth,ScreenHeight,IsDragging,BallsLeft,Score,HighScore,scoc,scop,GameMode,Timer,ShotTimer,AdCounter,Index,IsPaused,IsWindowsPhone;
 	public Texture tit,bt,goal,miss,over,ck,pk,arr;
 	public RaycastHit hit;
-	public Vector3 pre;
+	public Vector3 PreviousDollPosition;
 	public GUISkin skin;
 	public AudioSource se1;
 	public AudioSource se2;
 	public AudioSource se3;
 	public AudioSource se4;
 
-	public UnityScript.Lang.Array bmx = new UnityScript.Lang.Array(new object[]{0 , 60 , 30 , 60 , 90 , 40 , 80 , 20 , 100 , 60 , 40 , 80});
-	public UnityScript.Lang.Array bmy = new UnityScript.Lang.Array(new object[]{0 , 170 , 110 , 110 , 110 , 80 , 80 , 60 , 60 , 45 , 30 , 30});
+	public UnityScript.Lang.Array DollXPositions = new UnityScript.Lang.Array(new object[]{0 , 60 , 30 , 60 , 90 , 40 , 80 , 20 , 100 , 60 , 40 , 80});
+	public UnityScript.Lang.Array DollZPositions = new UnityScript.Lang.Array(new object[]{0 , 170 , 110 , 110 , 110 , 80 , 80 , 60 , 60 , 45 , 30 , 30});
 	
 	public void Start () {
 		print(""+name);
@@ -34,11 +34,11 @@ public class SoccerGame : MonoBehaviour
 		ShotTimer=-1;
 		GameObject[] dolls = GameObject.FindGameObjectsWithTag("doll");
 		for (int i=0;i<dolls.Length;i++){
-			this.i=(int)bmx[i];
-			float dx=(this.i-60)/1.6f;
+			Index=(int)DollXPositions[i];
+			float dx=(Index-60)/1.6f;
 			Vector3 position=dolls[i].transform.position; position.x=dx; dolls[i].transform.position=position;
-			this.i=(int)bmy[i];
-			float dy=(100-this.i)/1.6f;
+			Index=(int)DollZPositions[i];
+			float dy=(100-Index)/1.6f;
 			position=dolls[i].transform.position; position.z=dy; dolls[i].transform.position=position;	}
 
 		ball.position = new Vector3(10, 0.7f, 32);
@@ -52,10 +52,10 @@ public class SoccerGame : MonoBehaviour
 		TapForTap.initialize("YOUR_TAPFORTAP_APP_ID");
 		TapForTap.CreateAdView(TapForTapVerticalAlignment.Bottom, 
 			TapForTapHorizontalAlignment.Center);
-		chart();
+		CountPlay();
 	}
 	
-	public void chart() {
+	public void CountPlay() {
 		AdCounter++;
 		if(AdCounter >= 3){ AdCounter=0; PlayerPrefs.SetInt("ad",1);}
 		PlayerPrefs.SetInt("cb",AdCounter);
@@ -84,8 +84,8 @@ public class SoccerGame : MonoBehaviour
 		KeeperMaxSpeed=0.1f;
 		GoalState=0;
 		BallsLeft=3;
-		if(GameMode==1){ scoh = PlayerPrefs.GetInt("scoc",0);	}
-		if(GameMode==2){ scoh = PlayerPrefs.GetInt("scop",0);	}
+		if(GameMode==1){ HighScore = PlayerPrefs.GetInt("scoc",0);	}
+		if(GameMode==2){ HighScore = PlayerPrefs.GetInt("scop",0);	}
 	}
 	
 	public void ResetBall() {
@@ -179,10 +179,10 @@ public class SoccerGame : MonoBehaviour
 					Vector3 position=dolls[i].transform.position; position.x=dolls[i].transform.position.x+(hit.point.x-TouchX)/1; dolls[i].transform.position=position;
 					position=dolls[i].transform.position; position.z=dolls[i].transform.position.z+(hit.point.z-TouchZ)/1; dolls[i].transform.position=position;
 				
-		Vector3 positionB = dolls[0].transform.position - pre;DollMoveMagnitude=positionB.magnitude;PlayerPrefs.SetFloat("mag",DollMoveMagnitude);
-		if(DollMoveMagnitude>0.01f){dolls[i].transform.rotation = Quaternion.LookRotation(positionB); }
+		Vector3 movement = dolls[0].transform.position - PreviousDollPosition;DollMoveMagnitude=movement.magnitude;PlayerPrefs.SetFloat("mag",DollMoveMagnitude);
+		if(DollMoveMagnitude>0.01f){dolls[i].transform.rotation = Quaternion.LookRotation(movement); }
 					}
-				pre=dolls[0].transform.position;
+				PreviousDollPosition=dolls[0].transform.position;
 				TouchX=hit.point.x;
 				TouchZ=hit.point.z;
 				}
@@ -211,8 +211,8 @@ public class SoccerGame : MonoBehaviour
 					ShotTimer=-1;
 					GoalState=-1;
 					se3.Play();
-					if(scoh<Score){
-						scoh=Score;
+					if(HighScore<Score){
+						HighScore=Score;
 						if(GameMode==1){PlayerPrefs.SetInt("scoc",Score);}
 						if(GameMode==2){PlayerPrefs.SetInt("scop",Score);}
 						if(Application.platform==RuntimePlatform.IPhonePlayer) {
@@ -220,7 +220,7 @@ public class SoccerGame : MonoBehaviour
 							if(GameMode==2){Social.ReportScore(Score, "socp", null);}
 						}
 					}
-					chart();
+					CountPlay();
 				}else{
 					se2.Play();	}	}	}
 		
@@ -284,14 +284,14 @@ public class SoccerGame : MonoBehaviour
 			
 			if(GoalState==-1){
 				GUI.DrawTexture (new Rect (ScreenWidth*0.2f,ScreenHeight*(0.2f+t/10),ScreenWidth*0.6f,ScreenHeight*0.1f), over);
-				GUI.Box (new Rect (ScreenWidth*0.2f,ScreenHeight*0.4f,ScreenWidth*0.6f,ScreenHeight*0.1f),"Score "+Score+"     Best "+scoh);
+				GUI.Box (new Rect (ScreenWidth*0.2f,ScreenHeight*0.4f,ScreenWidth*0.6f,ScreenHeight*0.1f),"Score "+Score+"     Best "+HighScore);
 				
 				if(GUI.Button(new Rect(ScreenWidth*0.2f,ScreenHeight*0.6f,ScreenWidth*0.6f,ScreenHeight*0.08f),"Retry")){	Timer=-2;	ResetGame();		ResetBall();	ShotTimer=-1;	ball.rigidbody.velocity = Vector3.zero;}
 				if(GUI.Button(new Rect(ScreenWidth*0.2f,ScreenHeight*0.8f,ScreenWidth*0.6f,ScreenHeight*0.08f),"Share on twitter")){
 							if(Application.platform==RuntimePlatform.IPhonePlayer) {
 							   PlayerPrefs.SetInt("tw",Score); 
 							}else{Application.OpenURL("https://mobile.twitter.com/compose/tweet?status=I scored "+Score+"pts in SmartPhone game Tiny Soccer 3D.Try it -> http://tiny-soccer.example/sc.php"); }	}
-				if(GUI.Button(new Rect(ScreenWidth*0.2f,ScreenHeight*0.9f,ScreenWidth*0.6f,ScreenHeight*0.08f),"TITLE")){	ResetGame();	chart();	GoalState=0;	GameMode=0;		}
+				if(GUI.Button(new Rect(ScreenWidth*0.2f,ScreenHeight*0.9f,ScreenWidth*0.6f,ScreenHeight*0.08f),"TITLE")){	ResetGame();	CountPlay();	GoalState=0;	GameMode=0;		}
 			}
 		
 			GUI.Label (new Rect (ScreenWidth*0.7f,ScreenHeight*0.15f,ScreenWidth*0.3f,ScreenHeight*0.1f),"Score "+Score);
