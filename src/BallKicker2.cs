@@ -24,9 +24,9 @@ public class BallKicker2 : MonoBehaviour
 	    GameObject target = GameObject.Find("ball2");
 	    Vector3 direction = new Vector3((transform.position.x - target.transform.position.x) * -1, target.transform.position.y, (transform.position.z - target.transform.position.z) * -1);
 	    if (!(Input.GetAxis("Mouse Y") <= 0)) dist = 0.3f + Input.GetAxis("Mouse Y") / 8 + target.GetComponent<Rigidbody>().velocity.magnitude / 80; else dist = 0.15f + target.GetComponent<Rigidbody>().velocity.magnitude / 80;
-	    RaycastHit rayHit = default(RaycastHit);
+	    RaycastHit rayHit;
 	    Debug.DrawRay(transform.position, direction, Color.red);
-	    if (Physics.Raycast(transform.position, direction, out rayHit, 3f)) if ((rayHit.collider).tag == "ball")
+	    if (Physics.Raycast(transform.position, direction, out rayHit, 3f)) if (rayHit.collider.tag == "ball")
 	        {
 	            MonoBehaviour.print(RuntimeServices.op_Addition("up:", direction.magnitude));
 	            direction = new Vector3((transform.position.x - target.transform.position.x) * -1, 0, (transform.position.z - target.transform.position.z) * -1);

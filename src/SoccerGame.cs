@@ -173,8 +173,7 @@ public class SoccerGame : MonoBehaviour
 					LastScreenX=Input.mousePosition.x;	LastScreenY=Input.mousePosition.y;
 				}else if(GameMode==3){
 					
-				GameObject[] dolls = null;
-				dolls = GameObject.FindGameObjectsWithTag("doll");
+				GameObject[] dolls = GameObject.FindGameObjectsWithTag("doll");
 				for (int i=0;i<dolls.Length;i++){
 					Vector3 position=dolls[i].transform.position; position.x=dolls[i].transform.position.x+(hit.point.x-TouchX)/1; dolls[i].transform.position=position;
 					position=dolls[i].transform.position; position.z=dolls[i].transform.position.z+(hit.point.z-TouchZ)/1; dolls[i].transform.position=position;

@@ -80,27 +80,21 @@ public class SoccerGame2 : MonoBehaviour
 	    ShotTimer = -1;
 	    GameMode = 3;
 	    GameObject[] dolls = GameObject.FindGameObjectsWithTag("doll");
-	    int dollIndex = 0;
-	    float x;
-	    Vector3 position;
-	    float z;
-	    Vector3 position2;
-	    for (; dollIndex < dolls.Length; dollIndex++ )
+	    for (int dollIndex = 0; dollIndex < dolls.Length; dollIndex++)
 	    {
 	        Index = RuntimeServices.UnboxInt32(DollXPositions[dollIndex]);
-	        x = (Index - 60f) / 1.6f;
-	        position = dolls[dollIndex].transform.position;
+	        float x = (Index - 60f) / 1.6f;
+	        Vector3 position = dolls[dollIndex].transform.position;
 	        position.x = x;
 	        dolls[dollIndex].transform.position = position;
 	        Index = RuntimeServices.UnboxInt32(DollZPositions[dollIndex]);
-	        z = (100f - Index) / 1.6f;
-	        position2 = dolls[dollIndex].transform.position;
+	        float z = (100f - Index) / 1.6f;
+	        Vector3 position2 = dolls[dollIndex].transform.position;
 	        position2.z = z;
 	        dolls[dollIndex].transform.position = position2;
 	    }
 	    dolls = GameObject.FindGameObjectsWithTag("doll");
-	    dollIndex = 0;
-	    for (; dollIndex < dolls.Length; dollIndex++ ) Dolls[dollIndex] = dolls[dollIndex];
+	    for (int dollIndex = 0; dollIndex < dolls.Length; dollIndex++) Dolls[dollIndex] = dolls[dollIndex];
 	    ball.position = new Vector3(10, 2, 32);
 	    ball.GetComponent<Rigidbody>().AddForce(new Vector3(-1, 0, 0), ForceMode.Impulse);
 	    tap.position = new Vector3(0, 0, 0);
@@ -125,12 +119,10 @@ public class SoccerGame2 : MonoBehaviour
 	    if (!(KeeperOffsetX <= KeeperMaxSpeed)) KeeperOffsetX = KeeperMaxSpeed;
 	    if (!(KeeperOffsetX >= -KeeperMaxSpeed)) KeeperOffsetX = -KeeperMaxSpeed;
 	    KeeperOffsetX += UnityEngine.Random.Range(-0.2f, 0.2f);
-	    float x;
-	    Vector3 position;
 	    if (GameState == 0) if (!(Mathf.Abs(Goalkeeper.transform.position.x + KeeperOffsetX) >= 5))
 	        {
-	            x = Goalkeeper.transform.position.x + KeeperOffsetX;
-	            position = Goalkeeper.transform.position;
+	            float x = Goalkeeper.transform.position.x + KeeperOffsetX;
+	            Vector3 position = Goalkeeper.transform.position;
 	            position.x = x;
 	            Goalkeeper.transform.position = position;
 	        }
@@ -177,7 +169,7 @@ public class SoccerGame2 : MonoBehaviour
 	            TouchDown = 1;
 	            TouchHeight = 2f;
 	            ray = Camera.main.ScreenPointToRay(Input.mousePosition);
-	            if (Physics.Raycast(ray, out hit, (float)100))
+	            if (Physics.Raycast(ray, out hit, 100))
 	            {
 	                TouchWorldX = hit.point.x;
 	                TouchWorldZ = hit.point.z;
@@ -201,7 +193,7 @@ public class SoccerGame2 : MonoBehaviour
 	    if (TouchDown > 0)
 	    {
 	        ray = Camera.main.ScreenPointToRay(Input.mousePosition);
-	        if (Physics.Raycast(ray, out hit, (float)100)) if (GameMode == 1 || GameMode == 2)
+	        if (Physics.Raycast(ray, out hit, 100)) if (GameMode == 1 || GameMode == 2)
 	            {
 	                TouchWorldX = hit.point.x;
 	                TouchWorldZ = hit.point.z;
@@ -278,8 +270,8 @@ public class SoccerGame2 : MonoBehaviour
 	    }
 	    else if (StateTimer == -2)
 	    {
-	        if (GameMode == 1) GUI.DrawTexture(new Rect(ScreenWidth * 0f, ScreenHeight * 0.1f, ScreenWidth * 1, ScreenHeight * 0.8f), this.ClassicTexture);
-	        if (GameMode == 2) GUI.DrawTexture(new Rect(ScreenWidth * 0f, ScreenHeight * 0.1f, ScreenWidth * 1, ScreenHeight * 0.8f), this.PracticeTexture);
+	        if (GameMode == 1) GUI.DrawTexture(new Rect(0, ScreenHeight * 0.1f, ScreenWidth, ScreenHeight * 0.8f), this.ClassicTexture);
+	        if (GameMode == 2) GUI.DrawTexture(new Rect(0, ScreenHeight * 0.1f, ScreenWidth, ScreenHeight * 0.8f), this.PracticeTexture);
 	    }
 	    else
 	    {
@@ -308,13 +300,13 @@ public class SoccerGame2 : MonoBehaviour
 	        }
 	        GUI.Label(new Rect(ScreenWidth * 0.7f, ScreenHeight * 0.15f, ScreenWidth * 0.3f, ScreenHeight * 0.1f), RuntimeServices.op_Addition("Score ", this.Score));
 	        for (int icon = 0; icon < BallsLeft; icon++) GUI.Label(new Rect(icon * ScreenWidth * 0.1f, ScreenHeight * 0.15f, ScreenWidth * 0.1f, ScreenHeight * 0.1f), BallIcon);
-	        if (GUI.Button(new Rect((float)0, ScreenHeight - 100, (float)100, (float)100), "T"))
+	        if (GUI.Button(new Rect(0, ScreenHeight - 100, 100, 100), "T"))
 	        {
 	            ball.position = new Vector3(0, 1, 0);
 	            ball.GetComponent<Rigidbody>().velocity = Vector3.zero;
 	            ball.GetComponent<Rigidbody>().angularVelocity = Vector3.zero;
 	        }
-	        GUI.Button(new Rect((float)100, ScreenHeight - 100, (float)300, (float)100), RuntimeServices.op_Addition(string.Empty, this.DragDistance));
+	        GUI.Button(new Rect(100, ScreenHeight - 100, 300, 100), RuntimeServices.op_Addition(string.Empty, this.DragDistance));
 	    }
 	}
 
